@@ -161,7 +161,7 @@ public class myPlayController : MonoBehaviour {
 			steeringControls.SetActive(true);
 			buttonControls.SetActive(false);
 		}
-		if(PlayerPrefs.GetString("mode")=="buttons")
+		if(PlayerPrefs.GetString("mode","buttons")=="buttons")
 		{
 			steeringControls.SetActive(false);
 			// Scene 3, level 1, keeps the button controls hidden even in buttons mode.
