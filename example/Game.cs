@@ -32,7 +32,7 @@ public static class Game {
 		string arg = words.Length > 1 ? words[1] : "";
 		const BindingFlags button = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
 		var script = Engine.objects.SelectMany(o => o.components).OfType<MonoBehaviour>().FirstOrDefault(s => s.GetType().GetMethod(arg, button, Type.EmptyTypes) != null);
-		var trigger = GameObject.Find(arg) == null ? null : GameObject.Find(arg).GetComponent<Collider>();
+		var trigger = GameObject.Find(arg)?.GetComponent<Collider>();
 		if(words[0] == "click" && script != null) script.GetType().GetMethod(arg, Type.EmptyTypes).Invoke(script, null);
 		else if(words[0] == "key" && Enum.TryParse(arg, out KeyCode key)) Engine.Press(key);
 		else if(words[0] == "enter" && trigger != null) GameObject.FindGameObjectWithTag("Player").SendMessage("OnTriggerEnter", trigger);
