@@ -30,12 +30,10 @@ public static class Game {
 	{
 		string[] words = line.Trim().Split(' ');
 		string arg = words.Length > 1 ? words[1] : "";
-		const BindingFlags button = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
-		var script = Engine.objects.SelectMany(o => o.components).OfType<MonoBehaviour>().FirstOrDefault(s => s.GetType().GetMethod(arg, button, Type.EmptyTypes) != null);
-		var trigger = GameObject.Find(arg)?.GetComponent<Collider>();
-		if(words[0] == "click" && script != null) script.GetType().GetMethod(arg, Type.EmptyTypes).Invoke(script, null);
+		if(words[0] == "click" && Click(arg)) { }
 		else if(words[0] == "key" && Enum.TryParse(arg, out KeyCode key)) Engine.Press(key);
-		else if(words[0] == "enter" && trigger != null) GameObject.FindGameObjectWithTag("Player").SendMessage("OnTriggerEnter", trigger);
+		else if(words[0] == "enter" && GameObject.Find(arg)?.GetComponent<Collider>() is Collider trigger)
+			GameObject.FindGameObjectWithTag("Player").SendMessage("OnTriggerEnter", trigger);
 		else if(words[0] == "wait" && float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
 		{
 			for(int i = 0; i < Math.Round(seconds * 60); i++) Engine.Frame();
@@ -43,6 +41,17 @@ public static class Game {
 		else { Console.WriteLine("unknown: " + line); return; }
 		if(words[0] != "wait") Step();
 		Print();
+	}
+
+	// A button press: calls the public method NAME of the scene's script that has it.
+	static bool Click(string name)
+	{
+		foreach(var script in Engine.objects.SelectMany(o => o.components).OfType<MonoBehaviour>())
+		{
+			var method = script.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, Type.EmptyTypes);
+			if(method != null) { method.Invoke(script, null); return true; }
+		}
+		return false;
 	}
 
 	// Runs a frame, and one more after a scene load, so the new scene has started.
