@@ -326,7 +326,7 @@ public class myPlayController : MonoBehaviour {
 		{
 			
 
-			airPlane.transform.position= new Vector3(playercar.transform.position.x,playercar.transform.position.y+0.627f,playercar.transform.position.z+0.53f);
+			airPlane.transform.position= new Vector3(playercar.transform.position.x,playercar.transform.position.y+0.627f,playercar.transform.position.z+0.55f);
 			airPlane.transform.rotation = playercar.transform.rotation;
 			
 			playercar.SetActive(false);

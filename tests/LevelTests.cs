@@ -158,7 +158,7 @@ public class LevelTests : SceneTest {
 		Do("key G");
 		Assert.True(plane.activeSelf);
 		Assert.False(car.activeSelf || Shown("race") || Shown("brake"));
-		Assert.Equal(new Vector3(1, 2 + 0.627f, 3 + 0.53f), plane.transform.position);
+		Assert.Equal(new Vector3(1, 2 + 0.627f, 3 + 0.55f), plane.transform.position);
 		Assert.Same(plane.transform, MapCanvasController.playerTransform);
 		Do("click changeMode");
 		Assert.True(car.activeSelf && Shown("race") && Shown("brake"));
