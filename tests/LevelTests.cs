@@ -8,7 +8,7 @@ public class LevelTests : SceneTest {
 	static myPlayController Play() { return InScene("myPlayController").GetComponent<myPlayController>(); }
 
 	[Fact]
-	public void L1_StartShowsTheSelectedCarAndRunsTheCountdown()
+	public void StartShowsTheSelectedCarAndRunsTheCountdown()
 	{
 		PlayerPrefs.SetInt("selectedCar", 2);
 		PlayerPrefs.SetString("mode", "steering");
@@ -44,7 +44,7 @@ public class LevelTests : SceneTest {
 	}
 
 	[Fact]
-	public void L2_L3_CountdownEndsInGameOverWithTargetsLeft()
+	public void CountdownEndsInGameOverWithTargetsLeft()
 	{
 		Game.Open(4);
 		Do("wait 29.5");
@@ -58,7 +58,7 @@ public class LevelTests : SceneTest {
 	}
 
 	[Fact]
-	public void L4_ContinueAddsFiftySecondsOnlyAtTwentyOrLess()
+	public void ContinueAddsFiftySecondsOnlyAtTwentyOrLess()
 	{
 		Game.Open(4);
 		Do("wait 31", "click rewardVideoButton");
@@ -75,7 +75,7 @@ public class LevelTests : SceneTest {
 	}
 
 	[Fact]
-	public void L5_CompleteSavesProgressStopsTheCountdownAndOpensTheDialogASecondLater()
+	public void CompleteSavesProgressStopsTheCountdownAndOpensTheDialogASecondLater()
 	{
 		Game.Open(4);
 		myPlayController.no_of_cars = 0;
@@ -104,7 +104,7 @@ public class LevelTests : SceneTest {
 	}
 
 	[Fact]
-	public void L6_NextRestartAndHomeLoadTheirScenes()
+	public void NextRestartAndHomeLoadTheirScenes()
 	{
 		foreach(var (button, scene) in new[] { ("nextButtonMethod", 5), ("loadeNextLevel", 5), ("restartButton", 4), ("homeButton", 0) })
 		{
@@ -115,7 +115,7 @@ public class LevelTests : SceneTest {
 	}
 
 	[Fact]
-	public void L7_PauseStopsTheCountdownUntilResumed()
+	public void PauseStopsTheCountdownUntilResumed()
 	{
 		Game.Open(4);
 		Do("key Escape", "wait 3");
@@ -149,7 +149,7 @@ public class LevelTests : SceneTest {
 	}
 
 	[Fact]
-	public void L8_SwitchSwapsCarAndPlaneAndPointsTheMapAtTheShownForm()
+	public void SwitchSwapsCarAndPlaneAndPointsTheMapAtTheShownForm()
 	{
 		Game.Open(4);
 		var car = InScene("playercar");
@@ -167,7 +167,7 @@ public class LevelTests : SceneTest {
 	}
 
 	[Fact]
-	public void L9_DrivingButtonsSetAndClearTheirFlags()
+	public void DrivingButtonsSetAndClearTheirFlags()
 	{
 		Game.Open(4);
 		foreach(var (down, up, flag) in new (string, string, Func<bool>)[] {
@@ -185,7 +185,7 @@ public class LevelTests : SceneTest {
 	}
 
 	[Fact]
-	public void L10_FireAtMostOncePerFireRateAndOnlyAsACar()
+	public void FireAtMostOncePerFireRateAndOnlyAsACar()
 	{
 		Game.Open(4);
 		Do("key LeftControl", "key LeftControl");
@@ -199,7 +199,7 @@ public class LevelTests : SceneTest {
 	}
 
 	[Fact]
-	public void L11_TriggersFinishSpeedUpAndFly()
+	public void TriggersFinishSpeedUpAndFly()
 	{
 		Game.Open(4);
 		Do("enter speedUp");
@@ -214,7 +214,7 @@ public class LevelTests : SceneTest {
 	}
 
 	[Fact]
-	public void L12_CarStartTakesTheSavedVolumeAndClearsRace()
+	public void CarStartTakesTheSavedVolumeAndClearsRace()
 	{
 		foreach(var (volume, heard) in new[] { (1, 1f), (0, 0f) })
 		{

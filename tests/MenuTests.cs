@@ -8,7 +8,7 @@ public class MenuTests : SceneTest {
 	static string Locked() { var text = InScene("lockText").GetComponent<Text>(); return text.enabled ? text.text : null; }
 
 	[Fact]
-	public void M1_OpeningAFreshInstallShowsTheMainPage()
+	public void OpeningAFreshInstallShowsTheMainPage()
 	{
 		PlayerPrefs.SetInt("rewarded", 2);
 		Game.Open(0);
@@ -44,7 +44,7 @@ public class MenuTests : SceneTest {
 	}
 
 	[Fact]
-	public void M2_EscapeStepsBackAndTogglesQuit()
+	public void EscapeStepsBackAndTogglesQuit()
 	{
 		Game.Open(0);
 		foreach(var page in new[] { "settingButton", "helpButton", "playButton" })
@@ -66,7 +66,7 @@ public class MenuTests : SceneTest {
 	}
 
 	[Fact]
-	public void M3_YesQuits()
+	public void YesQuits()
 	{
 		Game.Open(0);
 		Do("click yesButton");
@@ -74,7 +74,7 @@ public class MenuTests : SceneTest {
 	}
 
 	[Fact]
-	public void M4_CarPickerWrapsAndShowsLocks()
+	public void CarPickerWrapsAndShowsLocks()
 	{
 		Game.Open(0);
 		Do("click rightButton");
@@ -113,7 +113,7 @@ public class MenuTests : SceneTest {
 	}
 
 	[Fact]
-	public void M5_VideoUnlocksTheCar()
+	public void VideoUnlocksTheCar()
 	{
 		Game.Open(0);
 		Do("click rightButton", "click rightButton", "click rewardVideoButton");
@@ -137,7 +137,7 @@ public class MenuTests : SceneTest {
 	}
 
 	[Fact]
-	public void M6_PlayCareerAndFreeFlightWithItsAdOnceARun()
+	public void PlayCareerAndFreeFlightWithItsAdOnceARun()
 	{
 		Game.Open(0);
 		Do("click playButton");
@@ -156,7 +156,7 @@ public class MenuTests : SceneTest {
 	}
 
 	[Fact]
-	public void M7_EachLevelButtonLoadsItsScene()
+	public void EachLevelButtonLoadsItsScene()
 	{
 		for(int level = 1; level <= 20; level++)
 		{
@@ -170,7 +170,7 @@ public class MenuTests : SceneTest {
 	}
 
 	[Fact]
-	public void M8_SettingsSaveModeAndSound()
+	public void SettingsSaveModeAndSound()
 	{
 		Game.Open(0);
 		Do("click settingButton", "click tiltControl");
@@ -194,7 +194,7 @@ public class MenuTests : SceneTest {
 	}
 
 	[Fact]
-	public void M9_HelpOpensAndHidesTheBanner()
+	public void HelpOpensAndHidesTheBanner()
 	{
 		Game.Open(0);
 		int banners = Said("ad: banner hidden");
@@ -204,7 +204,7 @@ public class MenuTests : SceneTest {
 	}
 
 	[Fact]
-	public void M10_StoreLinksOpenTheirPages()
+	public void StoreLinksOpenTheirPages()
 	{
 		Game.Open(0);
 		Do("click moreButton", "click carLink", "click bikeLink", "click busLink");
